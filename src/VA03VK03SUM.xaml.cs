@@ -12,6 +12,7 @@ using ReflectionStudio.Core.Events;
 using ReflectionStudio.Core.Helpers;
 using System.Diagnostics;
 using ReflectionStudio.Components.UserControls;
+using IntexReptServBLClDll;
 
 namespace WPFExcelReport
 {
@@ -25,6 +26,7 @@ namespace WPFExcelReport
         public DataSet setResult;
         public INTEXDataSet setUI { get { return (INTEXDataSet)TryFindResource("iNTEXDataSet"); } }
         DataRow dwUI;
+        DatePicker dateChooser;
         VA03VK03SUMReport m_rpt;
 
         private int ThreadCount = 0;

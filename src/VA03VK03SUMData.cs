@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Controls;
 using System.Collections;
 using Corporate.Utility;
-using ReflectionStudio.Core.Mail;
 using System.Collections.Generic;
 using IntexReptServBLClDll;
 using ExcelX.ExcelLib;
