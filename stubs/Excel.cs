@@ -60,7 +60,7 @@ namespace Microsoft.Office.Interop.Excel
     {
         internal readonly Workbooks owner;
         internal readonly HSSFWorkbook book;
-        public string FullName;
+        internal string FullName;
         public Sheets Worksheets;
 
         internal Workbook(Workbooks owner, HSSFWorkbook book)
@@ -129,7 +129,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public string Name
         {
-            get { return sheet.SheetName; }
             set { workbook.book.SetSheetName(workbook.book.GetSheetIndex(sheet), value); }
         }
 
