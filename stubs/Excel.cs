@@ -3,7 +3,6 @@
 // .xls and saving writes one. In place of a printer, printing writes each sheet's rows to
 // standard output, one line a row, its cells split by tabs.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using NPOI.HSSF.UserModel;
@@ -24,7 +23,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public void Quit()
         {
-            Workbooks.open.Clear();
             ActiveWorkbook = null;
         }
     }
@@ -32,7 +30,6 @@ namespace Microsoft.Office.Interop.Excel
     public class Workbooks
     {
         readonly Application app;
-        internal readonly List<Workbook> open = new List<Workbook>();
 
         internal Workbooks(Application app)
         {
@@ -50,7 +47,6 @@ namespace Microsoft.Office.Interop.Excel
         internal Workbook Add(HSSFWorkbook book, string fullName)
         {
             Workbook workbook = new Workbook(this, book) { FullName = fullName };
-            open.Add(workbook);
             app.ActiveWorkbook = workbook;
             return workbook;
         }
