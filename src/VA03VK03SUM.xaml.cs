@@ -232,16 +232,17 @@ namespace WPFExcelReport
             GenerateReport(printType);
         }
         /// <summary>
-        /// Every running EXCEL process is killed before the report is built, including workbooks
-        /// the user has open in other windows, so unsaved work there is lost.
+        /// Before the report is built, EXCEL processes without a window, left hidden by an earlier
+        /// report that failed, are killed. Excel windows the user has open are left alone.
         /// </summary>
         public void GenerateReport(string PrintType)
         {
-            //终止现有EXCEL进程
+            //终止后台残留的EXCEL进程
             Process[] existProcesses = Process.GetProcessesByName("EXCEL");
             foreach (Process existProcess in existProcesses)
             {
-                existProcess.Kill();
+                if (existProcess.MainWindowHandle == IntPtr.Zero)
+                    existProcess.Kill();
             }
             using (LongOperation lo = new LongOperation(this, "读取符合条件的记录"))
             {
