@@ -29,8 +29,9 @@ namespace ExcelX.ExcelLib
 
         /// <summary>
         /// Saves a new workbook at xlsFilePath under the application folder, making its folder where
-        /// missing, with a copy of the template's sheet templateSheet named sheetName. The last two
-        /// arguments are not used; the callers pass them empty.
+        /// missing, with a copy of the template's sheet templateSheet named sheetName, replacing a
+        /// file saved there before without asking. The last two arguments are not used; the
+        /// callers pass them empty.
         /// </summary>
         public void CreateNewSheet(string xlsFilePath, string templateSheet, string sheetName, string reserve1, string reserve2)
         {
@@ -39,7 +40,9 @@ namespace ExcelX.ExcelLib
             ((Worksheet)template.Worksheets[templateSheet]).Copy();
             report = _app.ActiveWorkbook;
             ((Worksheet)report.Worksheets[1]).Name = sheetName;
+            _app.DisplayAlerts = false;
             report.SaveAs(path);
+            _app.DisplayAlerts = true;
         }
 
         /// <summary>Writes each row of the table from the cell at row and column on, its columns in order.</summary>

@@ -15,6 +15,7 @@ namespace Microsoft.Office.Interop.Excel
         public Workbooks Workbooks;
         public Workbook ActiveWorkbook;
         public bool Visible;
+        public bool DisplayAlerts = true;
 
         public Application()
         {
