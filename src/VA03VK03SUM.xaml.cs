@@ -213,8 +213,7 @@ namespace WPFExcelReport
         {
             try
             {
-                string printType = "JustExcel";
-                GenerateReport(printType);
+                GenerateReport("JustExcel");
             }
             catch (System.Exception objException)
             {
@@ -223,13 +222,11 @@ namespace WPFExcelReport
         }
         private void btnPrint_Click(object sender, RoutedEventArgs e)
         {
-            string printType = "DirectPrint";
-            GenerateReport(printType);
+            GenerateReport("DirectPrint");
         }
         private void btnPrintPreview_Click(object sender, RoutedEventArgs e)
         {
-            string printType = "OpenExcel";
-            GenerateReport(printType);
+            GenerateReport("OpenExcel");
         }
         /// <summary>
         /// Before the report is built, EXCEL processes without a window, left hidden by an earlier

@@ -128,14 +128,12 @@ namespace WPFExcelReport
                     {
                         strDATA = "KDKUNDNA";
                         Byte[] bytes = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(dr[strDATA].ToString().Trim());
-                        string s = System.Text.Encoding.GetEncoding("gb2312").GetString(bytes);
-                        dr[strDATA] = s;
+                        dr[strDATA] = System.Text.Encoding.GetEncoding("gb2312").GetString(bytes);
 
 
                         strDATA = "ARTICLE";
                         Byte[] bytes1 = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(dr[strDATA].ToString().Trim());
-                        string s1 = System.Text.Encoding.GetEncoding("gb2312").GetString(bytes1);
-                        dr[strDATA] = s1;
+                        dr[strDATA] = System.Text.Encoding.GetEncoding("gb2312").GetString(bytes1);
 
                         string PartType = dr["VKPARTTYPE"].ToString();
                         // Article groups 3 and 4 share one label, and any unknown first character
@@ -202,14 +200,12 @@ namespace WPFExcelReport
 
             String result = "查询完成";
             DataSet setResult = new DataSet();
-            DataSet setX = new DataSet();
 
             try
             {
                 #region // 阶段处理， 原始采购单数据
                 ReflectionStudio.Core.Events.EventDispatcher.Instance.RaiseStatus("查询开始", StatusEventType.StartProgress);
-                setX = GetRawData(dwUI);
-                setResult.Merge(setX);
+                setResult.Merge(GetRawData(dwUI));
                 #endregion
                 ReflectionStudio.Core.Events.EventDispatcher.Instance.RaiseStatus("查询完成", StatusEventType.StopProgress);
                
