@@ -122,19 +122,19 @@ namespace WPFExcelReport
                 // Month and day are padded to two digits, so typing "3" gives "03". Only the right
                 // two characters are kept, so "123" becomes "23". The year is used as typed and is
                 // not checked.
-                string bYEAR = txtBYEAR.Text.ToString();
-                string bMONTH = m_Data.Right("00" + txtBMONTH.Text.ToString(), 2);
-                string bDAY = m_Data.Right("00" + txtBDAY.Text.ToString(), 2);
+                string bYEAR = txtBYEAR.Text;
+                string bMONTH = m_Data.Right("00" + txtBMONTH.Text, 2);
+                string bDAY = m_Data.Right("00" + txtBDAY.Text, 2);
 
-                string eYEAR = txtEYEAR.Text.ToString();
-                string eMONTH = m_Data.Right("00" + txtEMONTH.Text.ToString(), 2);
-                string eDAY = m_Data.Right("00" + txtEDAY.Text.ToString(), 2);
+                string eYEAR = txtEYEAR.Text;
+                string eMONTH = m_Data.Right("00" + txtEMONTH.Text, 2);
+                string eDAY = m_Data.Right("00" + txtEDAY.Text, 2);
 
                 // Builds yyyyMMdd strings, for example 2024, 3, 5 giving "20240305". The data
                 // query compares these as text, so the year must be four digits for the range to
                 // be correct.
-                string strStartDate = bYEAR + m_Data.Right("00" + bMONTH, 2) + m_Data.Right("00" + bDAY.ToString(), 2);
-                string strEndDate = eYEAR + m_Data.Right("00" + eMONTH, 2) + m_Data.Right("00" + eDAY.ToString(), 2);
+                string strStartDate = bYEAR + m_Data.Right("00" + bMONTH, 2) + m_Data.Right("00" + bDAY, 2);
+                string strEndDate = eYEAR + m_Data.Right("00" + eMONTH, 2) + m_Data.Right("00" + eDAY, 2);
 
                 // dwUI is only created in Window_Loaded. If a query runs before the control is
                 // loaded, this line throws and the error is only logged.
