@@ -36,14 +36,14 @@ namespace WPFExcelReport
 
         }
 
-        public void FillInExcelData(ArrayList columns, DataSet setSoruce, int xStart = 2, int yStart = 1)
+        public void FillInExcelData(ArrayList columns, DataSet setSource, int xStart = 2, int yStart = 1)
         {
             try
             {
                 int Curr_Row = xStart;
                 int Curr_Col = yStart;
 
-                DataTable dtSource = setSoruce.Tables["VA03VK03SUM"];
+                DataTable dtSource = setSource.Tables["VA03VK03SUM"];
 
                 // Writing starts at row 3, column 1 of the new sheet, whatever xStart and yStart
                 // are passed in.
